@@ -1,0 +1,38 @@
+using System;
+using System.IO;
+using System.Drawing;
+using System.Reflection;
+
+namespace NCommonLibrary
+{
+    public class NCommonFunctions
+    {
+        public static string DllPath
+        {
+            get
+            {
+                string v = Path.GetDirectoryName(Assembly.GetExecutingAssembly().CodeBase);
+                if (v.StartsWith("file"))
+                    v = v.Substring(6);
+
+                return v;
+            }
+        }
+        public static Size GetPercentageWindow(Size originalsize, int wp, int hp)
+        {           
+            return new Size
+            {
+                Width = (int)(originalsize.Width * (wp / 100.0)),
+                Height = (int)(originalsize.Height * (hp / 100.0))
+            };
+        }
+        public static Point GetPercentageLocation(int lp, int tp)
+        {
+            return new Point
+            {
+                X = (int)(lp / 100.0),
+                Y = (int)(tp / 100.0)
+            };
+        }
+    }
+}

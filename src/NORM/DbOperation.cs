@@ -1,0 +1,18 @@
+using System.Reflection.Emit;
+
+
+namespace NCommonLibrary.NORM
+{
+    #region DbOperation
+
+    public enum DbOperation
+    {
+        IN,
+        OUT,
+        BOTH,
+        NONE
+    }
+
+
+    #endregion
+}

@@ -1,0 +1,11 @@
+namespace NCommonLibrary
+{
+    public enum ValidationType
+    {
+        Integer,
+        Double,
+        Email,
+        URL,
+        Image
+    }
+}
