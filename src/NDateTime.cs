@@ -202,7 +202,7 @@ namespace NCommonLibrary
         /// <returns></returns>
         public static string GetUDate(DateTime time, DateFormat format)
         {
-            return GetUDate(LocalDateConvertor(time, format));
+            return GetUDate(LocalDateConvertor(time, format), format);
         }
 
         #endregion GetUDate functions

@@ -34,6 +34,14 @@ namespace NCommonLibrary.Tests
         }
 
         [Fact]
+        public void GetUDateOfDateTimeIsTheSameInEitherFormat()
+        {
+            DateTime time = new DateTime(2024, 3, 15);
+            Assert.Equal("20240315", NDateTime.GetUDate(time, DateFormat.dd_MM_yyyy));
+            Assert.Equal("20240315", NDateTime.GetUDate(time, DateFormat.MM_dd_yyyy));
+        }
+
+        [Fact]
         public void UDateToNormalAndDateTimeExtensions()
         {
             Assert.Equal("15-03-2024", NDateTime.UDateToNormal("20240315"));
