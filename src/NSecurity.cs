@@ -48,7 +48,7 @@ namespace NCommonLibrary
                     {
                         using (CryptoStream cs = new CryptoStream(ms, transform, CryptoStreamMode.Read))
                         {
-                            cs.Read(decryptBytes, 0, decryptBytes.Length);
+                            Array.Resize(ref decryptBytes, cs.Read(decryptBytes, 0, decryptBytes.Length));
                         }
                     }
                 }

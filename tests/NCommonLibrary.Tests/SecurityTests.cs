@@ -16,5 +16,22 @@ namespace NCommonLibrary.Tests
             Assert.Equal("900150983CD24FB0D6963F7D28E17F72", NSecurity.GetChecksum(file));
         }
 
+        [Fact]
+        public void DecryptGivesBackExactlyWhatWasEncrypted()
+        {
+            string text = "Grüße aus Köln, ça va? Ünïcode längér than one block";
+            Assert.Equal(text, text.Encrypt().Decrypt());
+            string cipher = NSecurity.Encrypt(text, "pw1");
+            Assert.Equal(text, NSecurity.Decrypt(cipher, "pw1"));
+            string wrong = null;
+            try
+            {
+                wrong = NSecurity.Decrypt(cipher, "pw2");
+            }
+            catch (CryptographicException)
+            {
+            }
+            Assert.NotEqual(text, wrong);
+        }
     }
 }
