@@ -13,7 +13,7 @@ namespace NCommonLibrary
             {
                 string v = Path.GetDirectoryName(Assembly.GetExecutingAssembly().CodeBase);
                 if (v.StartsWith("file"))
-                    v = v.Substring(6);
+                    v = v.Substring(Path.DirectorySeparatorChar == '/' ? 5 : 6);
 
                 return v;
             }
