@@ -49,6 +49,8 @@ namespace NCommonLibrary.Example
             Console.WriteLine("mapped: " + note.Id + " | " + note.Body + " | " + note.Created);
             Console.WriteLine("today as GetUDate: " + NDateTime.GetUDate(note.Created));
             Console.WriteLine("hash: " + NSecurity.GetHash(text));
+            Console.WriteLine("hardware ID: " + NSystemInfo.GetHardwareID());
+            Console.WriteLine("MAC address: " + NSystemInfo.GetMacAddress());
             return 0;
         }
     }
