@@ -129,8 +129,10 @@ namespace NCommonLibrary
         }
         public static string Format(this string value, string format)
         {
-          
-            return string.Format("{0:" + format + "}", value);
+            long integer;
+            double number;
+            object parsed = long.TryParse(value, out integer) ? (object)integer : double.TryParse(value, out number) ? (object)number : value;
+            return string.Format("{0:" + format + "}", parsed);
         }
         public static string ToString(this object value, string format)
         {          
@@ -153,7 +155,7 @@ namespace NCommonLibrary
                 i_start = 1;
                 v_length--;
             }
-            if (value.EndsWith("'"))
+            if (value.EndsWith("'") && v_length > 0)
                 v_length--;
 
             return value.Substring(i_start, v_length);
@@ -329,6 +331,7 @@ namespace NCommonLibrary
             bool b;
             try
             {                
+                if (bool.TryParse(value as string, out b)) return b;
                 if (value is DBNull || value == null || string.IsNullOrEmpty(value.ToString()) || Convert.ToInt32(value) == 0)
                 {
                     b = false;
@@ -346,7 +349,7 @@ namespace NCommonLibrary
         }
         public static bool IsValidEmail(this string value)
         {  
-            if (Regex.Match(value, @"^([a-zA-Z0-9_.-])+@(([a-zA-Z0-9-])+.)+([a-zA-Z0-9]{2,4})+$").Success)
+            if (Regex.Match(value, @"^([a-zA-Z0-9_.-])+@(([a-zA-Z0-9-])+\.)+([a-zA-Z0-9]{2,4})+$").Success)
                 return true;
             else return false;
         }

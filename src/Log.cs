@@ -70,13 +70,15 @@ namespace NCommonLibrary
         {
             try
             {
-                TextWriter tw = File.AppendText(path);
-                DateTime tm = DateTime.Now;
-                tw.WriteLine(tag + " : " + tm.ToString() );
-                tw.WriteLine(message);
-                tw.WriteLine("------------------------------------------");
+                using (TextWriter tw = File.AppendText(path))
+                {
+                    DateTime tm = DateTime.Now;
+                    tw.WriteLine(tag + " : " + tm.ToString() );
+                    tw.WriteLine(message);
+                    tw.WriteLine("------------------------------------------");
 
-                tw.Close();
+                    tw.Close();
+                }
             }
             catch { }
         }

@@ -26,12 +26,12 @@ namespace NCommonLibrary
                 Height = (int)(originalsize.Height * (hp / 100.0))
             };
         }
-        public static Point GetPercentageLocation(int lp, int tp)
+        public static Point GetPercentageLocation(Size originalsize, int lp, int tp)
         {
             return new Point
             {
-                X = (int)(lp / 100.0),
-                Y = (int)(tp / 100.0)
+                X = (int)(originalsize.Width * (lp / 100.0)),
+                Y = (int)(originalsize.Height * (tp / 100.0))
             };
         }
     }

@@ -76,7 +76,7 @@ namespace NCommonLibrary
                             return false;
                         break;
                     case "02":
-                        if (year % 4 == 0)
+                        if (year % 4 == 0 && (year % 100 != 0 || year % 400 == 0))
                         {
                             if (day < 1 || day > 29)
                                 return false;
@@ -151,7 +151,7 @@ namespace NCommonLibrary
                     break;
                 case "02":
                     int y = int.Parse(year);
-                    if (y % 4 == 0)
+                    if (y % 4 == 0 && (y % 100 != 0 || y % 400 == 0))
                     {
                         if (int.Parse(day) < 1 || int.Parse(day) > 29)
                             return "-1";
@@ -169,6 +169,8 @@ namespace NCommonLibrary
                     if (int.Parse(day) < 1 || int.Parse(day) > 30)
                         return "-1";
                     break;
+                default:
+                    return "-1";
             }
             return year + month + day;
         }

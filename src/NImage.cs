@@ -42,6 +42,7 @@ namespace NCommonLibrary
 
             // Save resized picture
             NewImage.Save(NewFile);
+            NewImage.Dispose();
         }
         public void GenerateThumbnail(string sfile,string dfile,int width,int height)
         {
@@ -98,12 +99,14 @@ namespace NCommonLibrary
                 gp.Transform(mRotate);  PointF[] pts = gp.PathPoints;
                 // create destination bitmap sized to contain rotated source image
                 Rectangle bbox = boundingBox(bmpSrc, mRotate);
+                mRotate.Dispose();
                 Bitmap bmpDest = new Bitmap(bbox.Width, bbox.Height);
                 using (Graphics gDest = Graphics.FromImage(bmpDest))
                 {  // draw source into dest
                     Matrix mDest = new Matrix();
                     mDest.Translate(bmpDest.Width / 2, bmpDest.Height / 2, MatrixOrder.Append);
                     gDest.Transform = mDest;
+                    mDest.Dispose();
                     gDest.DrawImage(bmpSrc, pts);
                     return bmpDest;
                 }
@@ -119,9 +122,11 @@ namespace NCommonLibrary
             Point bottomRight = new Point(rImg.Right, rImg.Bottom);
             Point bottomLeft = new Point(rImg.Left, rImg.Bottom);
             Point[] points = new Point[] { topLeft,topRight,bottomRight, bottomLeft };
-            GraphicsPath gp = new GraphicsPath(points,new byte[] { (byte)PathPointType.Start,(byte)PathPointType.Line,(byte)PathPointType.Line, (byte)PathPointType.Line });
-            gp.Transform(matrix);
-            return Rectangle.Round(gp.GetBounds());
+            using (GraphicsPath gp = new GraphicsPath(points,new byte[] { (byte)PathPointType.Start,(byte)PathPointType.Line,(byte)PathPointType.Line, (byte)PathPointType.Line }))
+            {
+                gp.Transform(matrix);
+                return Rectangle.Round(gp.GetBounds());
+            }
         }
 
         private Size CalculateDimensions(Size originalSize, int targetSize)

@@ -17,7 +17,7 @@ namespace NCommonLibrary
 
                 foreach (Assembly ass in loadedAssemblies)
                 {
-                    if (ass.FullName.Contains(libname))
+                    if (ass.GetName().Name == libname)
                     {
                         Type tassembly = ass.GetType(classname);
                         return objtype = Activator.CreateInstance(tassembly);
@@ -29,7 +29,7 @@ namespace NCommonLibrary
                 loadedAssemblies = AppDomain.CurrentDomain.GetAssemblies();
                 foreach (Assembly ass in loadedAssemblies)
                 {
-                    if (ass.FullName.Contains(libname))
+                    if (ass.GetName().Name == libname)
                     {
                         Type tassembly = ass.GetType(classname);
                         objtype = Activator.CreateInstance(tassembly);

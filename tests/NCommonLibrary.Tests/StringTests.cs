@@ -32,6 +32,9 @@ namespace NCommonLibrary.Tests
             Assert.Equal("héllo ünï", "héllo ünï".ToBase64().StringFromBase64());
             Assert.Equal("00042", ((object)42).ToString("D5"));
             Assert.Equal("", ((object)42).ToString("{"));
+            Assert.Equal("00042", "42".Format("D5"));
+            Assert.Equal("3.14", "3.14159".Format("0.00"));
+            Assert.Equal("abc", "abc".Format("0.00"));
         }
     }
 }

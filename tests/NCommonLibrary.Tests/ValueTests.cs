@@ -24,6 +24,8 @@ namespace NCommonLibrary.Tests
             Assert.False(0.ToBool());
             Assert.False(DBNull.Value.ToBool());
             Assert.False("yes".ToBool());
+            Assert.True("true".ToBool());
+            Assert.False("False".ToBool());
         }
 
         [Fact]
@@ -49,6 +51,7 @@ namespace NCommonLibrary.Tests
         public void PercentageWindowScalesEachSide()
         {
             Assert.Equal(new Size(100, 25), NCommonFunctions.GetPercentageWindow(new Size(200, 100), 50, 25));
+            Assert.Equal(new Point(50, 25), NCommonFunctions.GetPercentageLocation(new Size(200, 100), 25, 25));
         }
     }
 }
