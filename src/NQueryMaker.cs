@@ -8,6 +8,7 @@ namespace NCommonLibrary
     using System.Reflection;
     using System.Collections.Generic;
     using System.Data;
+    using System.Globalization;
     using System.Linq;
     
     public class NQueryMaker
@@ -47,6 +48,7 @@ namespace NCommonLibrary
                 query.Append("SELECT * FROM " + table_name + " ");
                 if (Iswhere)
                 {
+                    query.Append("WHERE ");
                     for (int cn = 0; cn <= cname_opr_value.Count - 1; cn += 4)
                     {
                         query.Append(cname_opr_value[cn] + " ");
@@ -68,6 +70,7 @@ namespace NCommonLibrary
                 query.Append(" FROM " + table_name + " ");
                 if (Iswhere)
                 {
+                    query.Append("WHERE ");
                     for (int cn = 0; cn <= cname_opr_value.Count - 1; cn += 4)
                     {
                         query.Append(cname_opr_value[cn] + " ");
@@ -93,6 +96,7 @@ namespace NCommonLibrary
                 query.Append("SELECT * FROM " + table_name + " ");
                 if (Iswhere)
                 {
+                    query.Append("WHERE ");
                     for (int cn = 0; cn <= cname_opr_value.Count - 1; cn += 4)
                     {
                         query.Append(cname_opr_value[cn] + " ");
@@ -114,6 +118,7 @@ namespace NCommonLibrary
                 query.Append(" FROM " + table_name + " ");
                 if (Iswhere)
                 {
+                    query.Append("WHERE ");
                     for (int cn = 0; cn <= cname_opr_value.Count - 1; cn += 4)
                     {
                         query.Append(cname_opr_value[cn] + " ");
@@ -193,6 +198,7 @@ namespace NCommonLibrary
             query.Append("DELETE FROM " + table_name + " ");
             if (Iswhere)
             {
+                query.Append("WHERE ");
                 for (int cn = 0; cn < cname_opr_value.Count - 1; cn += 4)
                 {
                     query.Append(cname_opr_value[cn] + " ");
@@ -214,6 +220,7 @@ namespace NCommonLibrary
             query.Append("DELETE FROM " + table_name + " ");
             if (Iswhere)
             {
+                query.Append("WHERE ");
                 for (int cn = 0; cn < cname_opr_value.Count - 1; cn += 4)
                 {
                     query.Append(cname_opr_value[cn] + " ");
@@ -331,8 +338,23 @@ namespace NCommonLibrary
                 {
                     switch (columndtl.DbType)
                     {
+                        case SqlDbType.Char:
+                        case SqlDbType.NChar:
+                        case SqlDbType.NText:
+                        case SqlDbType.NVarChar:
+                        case SqlDbType.Text:
                         case SqlDbType.VarChar:
+                        case SqlDbType.Xml:
+                        case SqlDbType.Time:
+                        case SqlDbType.DateTimeOffset:
                             columnvalues.Add(value.ToString().ValidateStringForDbAQ());
+                            break;
+
+                        case SqlDbType.DateTime:
+                        case SqlDbType.SmallDateTime:
+                        case SqlDbType.Date:
+                        case SqlDbType.DateTime2:
+                            columnvalues.Add((value is DateTime ? ((DateTime)value).ToUDateTime() : value.ToString()).ValidateStringForDbAQ());
                             break;
 
                         case SqlDbType.Bit:
@@ -341,7 +363,7 @@ namespace NCommonLibrary
 
                         default:
 
-                            columnvalues.Add(pr.GetValue(source, null).ToString());
+                            columnvalues.Add(Convert.ToString(value, CultureInfo.InvariantCulture));
                             break;
                     }
                 }
@@ -432,6 +454,7 @@ namespace NCommonLibrary
             query.Append(" ");
             if (Iswhere)
             {
+                query.Append("WHERE ");
                 for (int cn = 0; cn < cname_opr_value.Count - 1; cn += 4)
                 {
                     query.Append(cname_opr_value[cn] + " ");
@@ -460,6 +483,7 @@ namespace NCommonLibrary
             query.Append(" ");
             if (Iswhere)
             {
+                query.Append("WHERE ");
                 for (int cn = 0; cn < cname_opr_value.Count - 1; cn += 4)
                 {
                     query.Append(cname_opr_value[cn] + " ");
@@ -514,8 +538,23 @@ namespace NCommonLibrary
                 {
                     switch (columndtl.DbType)
                     {
+                        case SqlDbType.Char:
+                        case SqlDbType.NChar:
+                        case SqlDbType.NText:
+                        case SqlDbType.NVarChar:
+                        case SqlDbType.Text:
                         case SqlDbType.VarChar:
+                        case SqlDbType.Xml:
+                        case SqlDbType.Time:
+                        case SqlDbType.DateTimeOffset:
                             columnvalues.Add(value.ToString().ValidateStringForDbAQ());
+                            break;
+
+                        case SqlDbType.DateTime:
+                        case SqlDbType.SmallDateTime:
+                        case SqlDbType.Date:
+                        case SqlDbType.DateTime2:
+                            columnvalues.Add((value is DateTime ? ((DateTime)value).ToUDateTime() : value.ToString()).ValidateStringForDbAQ());
                             break;
 
                         case SqlDbType.Bit:
@@ -524,7 +563,7 @@ namespace NCommonLibrary
 
                         default:
 
-                            columnvalues.Add(pr.GetValue(source, null).ToString());
+                            columnvalues.Add(Convert.ToString(value, CultureInfo.InvariantCulture));
                             break;
                     }
                 }
@@ -553,9 +592,9 @@ namespace NCommonLibrary
             }
 
 
-            if (where != null)
+            if (where != null && where.Count > 0)
             {
-                query.Append(" ");
+                query.Append(" WHERE ");
                 for (int cn = 0; cn < where.Count - 1; cn += 4)
                 {
                     query.Append(where[cn] + " ");
@@ -616,7 +655,7 @@ namespace NCommonLibrary
 
         public static string GetPagingQuery(string table ,Dictionary<string,string> columns , List<string> columnsort, string whereextra, int startindex, int endindex )
         {
-            var pr_cols = string.Join(",", columns.Keys.ToArray());
+            var pr_cols = string.Join(",", columns.Select(c => c.Key + " AS " + c.Value).ToArray());
             var tg_cols =  string.Join(",", columns.Values.ToArray());
             var query = "SELECT " + tg_cols + " FROM ( SELECT " + pr_cols + " ,ROW_NUMBER() OVER(ORDER BY ";
 

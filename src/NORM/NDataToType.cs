@@ -112,12 +112,15 @@ namespace NCommonLibrary.NORM
         }
         private static void SetPropertyValue<T>(T type, PropertyInfo property, IDataRecord row) where T : new()
         {
+            if (!HasColumn(row, property.Name))
+                return;
+
             object value = row[property.Name];
-            property.SetValue(type, value, null);
+            property.SetValue(type, DBNull.Value.Equals(value) ? null : value, null);
         }
         private static void SetPropertyValue<T>(T type, PropertyInfo property, IDataRecord row, NDbColumn dbcolumn) where T : new()
         {
-            if (dbcolumn.ColumnDbOperation == DbOperation.NONE)
+            if (dbcolumn.ColumnDbOperation == DbOperation.NONE || !HasColumn(row, dbcolumn.ColumnName))
                 return;
 
           
@@ -220,6 +223,15 @@ namespace NCommonLibrary.NORM
             }
 
             property.SetValue(type, value, null);
+        }
+        private static bool HasColumn(IDataRecord row, string name)
+        {
+            for (int i = 0; i < row.FieldCount; i++)
+            {
+                if (string.Equals(row.GetName(i), name, StringComparison.OrdinalIgnoreCase))
+                    return true;
+            }
+            return false;
         }
     }
 }

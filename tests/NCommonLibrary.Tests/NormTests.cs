@@ -12,7 +12,7 @@ namespace NCommonLibrary.Tests
         [NDbColumn(ColumnName = "item_id", DbType = SqlDbType.Int, IsPrimryKey = true, IgnoreInsert = true)]
         public int? Id { get; set; }
 
-        [NDbColumn(ColumnName = "item_name")]
+        [NDbColumn(ColumnName = "item_name", DbType = SqlDbType.NVarChar)]
         public string Name { get; set; }
 
         [NDbColumn(ColumnName = "active", DbType = SqlDbType.Bit)]
@@ -29,6 +29,8 @@ namespace NCommonLibrary.Tests
 
         [NDbColumn(ColumnName = "note", ColumnDbOperation = DbOperation.NONE)]
         public string Note { get; set; }
+
+        public string Label { get; set; }
     }
 
     public class NormTests
@@ -43,8 +45,9 @@ namespace NCommonLibrary.Tests
             table.Columns.Add("price", typeof(double));
             table.Columns.Add("total", typeof(double));
             table.Columns.Add("note", typeof(string));
-            table.Rows.Add(7L, "Lamp", 1, new DateTime(2024, 3, 15), 3.5, 7.0, "kept out");
-            table.Rows.Add(8L, DBNull.Value, DBNull.Value, DBNull.Value, DBNull.Value, DBNull.Value, DBNull.Value);
+            table.Columns.Add("Label", typeof(string));
+            table.Rows.Add(7L, "Lamp", 1, new DateTime(2024, 3, 15), 3.5, 7.0, "kept out", "desk");
+            table.Rows.Add(8L, DBNull.Value, DBNull.Value, DBNull.Value, DBNull.Value, DBNull.Value, DBNull.Value, DBNull.Value);
             return table;
         }
 
@@ -59,12 +62,14 @@ namespace NCommonLibrary.Tests
             Assert.Equal(3.5m, first.Price);
             Assert.Equal(7m, first.Total);
             Assert.Null(first.Note);
+            Assert.Equal("desk", first.Label);
             Item second = items[1];
             Assert.Equal(8, second.Id);
             Assert.Null(second.Name);
             Assert.Null(second.Active);
             Assert.Null(second.Created);
             Assert.Null(second.Price);
+            Assert.Null(second.Label);
         }
 
         [Fact]
@@ -83,14 +88,17 @@ namespace NCommonLibrary.Tests
         }
 
         [Fact]
-        public void MissingColumnIsSkippedForTablesOnly()
+        public void MissingColumnsAreSkipped()
         {
             DataTable table = ItemTable();
             table.Columns.Remove("price");
+            table.Columns.Remove("Label");
             Assert.Null(new NTabletoType(table).GetList<Item>()[0].Price);
             using (DataTableReader reader = new DataTableReader(table))
             {
-                Assert.Throws<IndexOutOfRangeException>(() => new NDataToType().GetList<Item>(reader.Cast<IDataRecord>()));
+                Item item = new NDataToType().GetList<Item>(reader.Cast<IDataRecord>())[0];
+                Assert.Equal("Lamp", item.Name);
+                Assert.Null(item.Price);
             }
         }
     }
