@@ -49,7 +49,7 @@ namespace NCommonLibrary
 
         public static void WatchStart(string message)
         {
-            watch = System.Diagnostics.Stopwatch.StartNew();
+            watch = Stopwatch.StartNew();
             Log.D(message);
         }
 
@@ -72,8 +72,7 @@ namespace NCommonLibrary
             {
                 using (TextWriter tw = File.AppendText(path))
                 {
-                    DateTime tm = DateTime.Now;
-                    tw.WriteLine(tag + " : " + tm.ToString() );
+                    tw.WriteLine(tag + " : " + DateTime.Now);
                     tw.WriteLine(message);
                     tw.WriteLine("------------------------------------------");
 

@@ -36,7 +36,7 @@ namespace NCommonLibrary
                 NewHeight = MaxHeight;
             }
 
-            System.Drawing.Image NewImage = FullsizeImage.GetThumbnailImage(NewWidth, NewHeight, null, IntPtr.Zero);
+            Image NewImage = FullsizeImage.GetThumbnailImage(NewWidth, NewHeight, null, IntPtr.Zero);
             // Clear handle to original file so that we can overwrite it if necessary
             FullsizeImage.Dispose();
 
@@ -173,8 +173,7 @@ namespace NCommonLibrary
                     var pic = new byte[stream.Length];
                     stream.Position = 0;
                     stream.Read(pic, 0, (int)stream.Length);
-                    var reizedImage = Image.FromStream(new MemoryStream(pic));
-                    return reizedImage;
+                    return Image.FromStream(new MemoryStream(pic));
                 }
             }
 

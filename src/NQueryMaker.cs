@@ -91,7 +91,7 @@ namespace NCommonLibrary
             StringBuilder query = new StringBuilder();
            
             if (cname.Count == 0) return "";
-            if ((string)cname[0] == "ALL")
+            if (cname[0] == "ALL")
             {
                 query.Append("SELECT * FROM " + table_name + " ");
                 if (Iswhere)
@@ -380,9 +380,8 @@ namespace NCommonLibrary
 
             if (morecolumns != null)
             {
-                foreach (KeyValuePair<string, string> x in morecolumns)
+                foreach (KeyValuePair<string, string> item in morecolumns)
                 {
-                    var item = x;
                     query.Append(",");
                     query.Append(item.Key);
                     
@@ -399,9 +398,8 @@ namespace NCommonLibrary
 
             if (morecolumns != null)
             {
-                foreach (KeyValuePair<string, string> x in morecolumns)
+                foreach (KeyValuePair<string, string> item in morecolumns)
                 {
-                    var item = x;
                     query.Append(",");
                     query.Append(item.Value);
 
@@ -580,9 +578,8 @@ namespace NCommonLibrary
 
             if (morecolumns != null)
             {
-                foreach (KeyValuePair<string, string> x in morecolumns)
+                foreach (KeyValuePair<string, string> item in morecolumns)
                 {
-                    var item = x;
                     query.Append(",");
                     query.Append(item.Key);
                     query.Append("=");

@@ -20,7 +20,7 @@ namespace NCommonLibrary
                     if (ass.GetName().Name == libname)
                     {
                         Type tassembly = ass.GetType(classname);
-                        return objtype = Activator.CreateInstance(tassembly);
+                        return Activator.CreateInstance(tassembly);
 
                     }
                 }
@@ -43,8 +43,6 @@ namespace NCommonLibrary
                 Message = ex.Message;
                
             }
-            finally 
-            { }
             return objtype;	 
         }
 

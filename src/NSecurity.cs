@@ -80,17 +80,14 @@ namespace NCommonLibrary
             string s = string.Empty;
             for (int i = 0; i < bt.Length; i++)
             {
-                byte b = bt[i];
-                int n, n1, n2;
-                n = (int)b;
-                n1 = n & 15;
-                n2 = (n >> 4) & 15;
+                int n1 = bt[i] & 15;
+                int n2 = (bt[i] >> 4) & 15;
                 if (n2 > 9)
-                    s += ((char)(n2 - 10 + (int)'A')).ToString();
+                    s += (char)(n2 - 10 + 'A');
                 else
                     s += n2.ToString();
                 if (n1 > 9)
-                    s += ((char)(n1 - 10 + (int)'A')).ToString();
+                    s += (char)(n1 - 10 + 'A');
                 else
                     s += n1.ToString();
                 if ((i + 1) != bt.Length && (i + 1) % 2 == 0) s += "-";

@@ -1,6 +1,3 @@
-using System.Reflection.Emit;
-
-
 namespace NCommonLibrary.NORM
 {
     #region DbOperation

@@ -199,8 +199,7 @@ namespace NCommonLibrary.NORM
                         value = Convert.ToSingle(value);
                         break;
                     case SqlDbType.UniqueIdentifier:
-                        Guid SqlUniqueId = new Guid(value.ToString());
-                        value = (Guid)SqlUniqueId;
+                        value = new Guid(value.ToString());
                         break;
                     case SqlDbType.SmallInt:
                         value = Convert.ToInt16(value);

@@ -212,8 +212,7 @@ namespace NCommonLibrary.NORM
                             break;
 
                         case SqlDbType.UniqueIdentifier:
-                            Guid guid = new Guid(convertedToObj.ToString());
-                            convertedToObj = guid;
+                            convertedToObj = new Guid(convertedToObj.ToString());
                             break;
 
                         case SqlDbType.SmallInt:
