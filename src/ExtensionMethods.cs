@@ -20,7 +20,7 @@ namespace NCommonLibrary
             StringBuilder snew = new StringBuilder();       
             bool found_char = false;
 
-            int _count = 0;
+            int count = 0;
             for (int i = 0; i < chars.Length; i++)
             {
 
@@ -31,9 +31,9 @@ namespace NCommonLibrary
                 else
                 {
                     if (chars[i] == schar)
-                        _count++;
+                        count++;
 
-                    if (_count == charcount)
+                    if (count == charcount)
                         found_char = true;
                 }
 
@@ -53,7 +53,7 @@ namespace NCommonLibrary
 
             bool found_char = false;
 
-            int _count = 0;
+            int count = 0;
             for (int i = (chars.Length) - 1; i >= 0; i--)
             {
 
@@ -64,9 +64,9 @@ namespace NCommonLibrary
                 else
                 {
                     if (chars[i] == schar)
-                        _count++;
+                        count++;
 
-                    if (_count == charcount)
+                    if (count == charcount)
                         found_char = true;
                 }
 

@@ -11,7 +11,7 @@ namespace NCommonLibrary
     public static class Log
     {
         private static string _filepath;
-        private static Stopwatch watch;
+        private static Stopwatch _watch;
         static Log()
         {
             _filepath = Path.Combine(NCommonFunctions.DllPath, "app_log.txt");
@@ -19,7 +19,7 @@ namespace NCommonLibrary
 
         public static void D(string message, string path)
         {
-            LogE(message, path, "Debug");
+            WriteEntry(message, path, "Debug");
         }
 
         public static void D(string message)
@@ -29,7 +29,7 @@ namespace NCommonLibrary
 
         public static void L(string message, string path)
         {
-            LogE(message, path, "Log");
+            WriteEntry(message, path, "Log");
         }
 
         public static void L(string message)
@@ -39,7 +39,7 @@ namespace NCommonLibrary
 
         public static void E(string message, string path)
         {
-            LogE(message, path, "Exception");
+            WriteEntry(message, path, "Exception");
         }
 
         public static void E(string message)
@@ -49,24 +49,24 @@ namespace NCommonLibrary
 
         public static void WatchStart(string message)
         {
-            watch = Stopwatch.StartNew();
+            _watch = Stopwatch.StartNew();
             Log.D(message);
         }
 
         public static void WatchStep(string message)
         {
-            Log.D(message + " Time spent on this function ticks:" + watch.ElapsedTicks + " Millisec:" + watch.ElapsedMilliseconds);
+            Log.D(message + " Time spent on this function ticks:" + _watch.ElapsedTicks + " Millisec:" + _watch.ElapsedMilliseconds);
         }
 
         public static void WatchStop(string message)
         {
             Log.D(message);
-            Log.D("Time spent on this function ticks:" + watch.ElapsedTicks + " Millisec:" + watch.ElapsedMilliseconds );
-            watch.Stop();
+            Log.D("Time spent on this function ticks:" + _watch.ElapsedTicks + " Millisec:" + _watch.ElapsedMilliseconds );
+            _watch.Stop();
         }
        
         
-        private static void LogE(string message, string path, string tag)
+        private static void WriteEntry(string message, string path, string tag)
         {
             try
             {

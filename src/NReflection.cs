@@ -10,29 +10,29 @@ namespace NCommonLibrary
         public object GetClassInstance(string librarypath, string libname, string classname)
         {
             
-            object objtype = null;
+            object instance = null;
             try
             {
                 Assembly[] loadedAssemblies = AppDomain.CurrentDomain.GetAssemblies();
 
-                foreach (Assembly ass in loadedAssemblies)
+                foreach (Assembly assembly in loadedAssemblies)
                 {
-                    if (ass.GetName().Name == libname)
+                    if (assembly.GetName().Name == libname)
                     {
-                        Type tassembly = ass.GetType(classname);
-                        return Activator.CreateInstance(tassembly);
+                        Type type = assembly.GetType(classname);
+                        return Activator.CreateInstance(type);
 
                     }
                 }
 
                 AppDomain.CurrentDomain.Load(Assembly.LoadFrom(librarypath + "\\" + libname + ".dll").FullName);
                 loadedAssemblies = AppDomain.CurrentDomain.GetAssemblies();
-                foreach (Assembly ass in loadedAssemblies)
+                foreach (Assembly assembly in loadedAssemblies)
                 {
-                    if (ass.GetName().Name == libname)
+                    if (assembly.GetName().Name == libname)
                     {
-                        Type tassembly = ass.GetType(classname);
-                        objtype = Activator.CreateInstance(tassembly);
+                        Type type = assembly.GetType(classname);
+                        instance = Activator.CreateInstance(type);
                         break;
                     }
                 }
@@ -43,7 +43,7 @@ namespace NCommonLibrary
                 Message = ex.Message;
                
             }
-            return objtype;	 
+            return instance;	 
         }
 
     }

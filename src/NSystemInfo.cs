@@ -5,7 +5,7 @@ namespace NCommonLibrary
 {
     public static class NSystemInfo
     {
-        private static string hardwareid = "";
+        private static string _hardwareid = "";
         private static string _cpuid = "";
         private static string _biosid = "";
         private static string _diskid = "";
@@ -105,11 +105,11 @@ namespace NCommonLibrary
         /// <returns></returns>
         public static string GetHardwareID()
         {
-            if (string.IsNullOrEmpty(hardwareid))
+            if (string.IsNullOrEmpty(_hardwareid))
             {
-                hardwareid = NSecurity.GetHash(GetCPUID());
+                _hardwareid = NSecurity.GetHash(GetCPUID());
             }
-            return hardwareid;
+            return _hardwareid;
         }
 
         /// <summary>
