@@ -75,8 +75,6 @@ namespace NCommonLibrary
                     tw.WriteLine(tag + " : " + DateTime.Now);
                     tw.WriteLine(message);
                     tw.WriteLine("------------------------------------------");
-
-                    tw.Close();
                 }
             }
             catch { }
